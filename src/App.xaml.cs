@@ -1,0 +1,32 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.Net.Mail;
+using System.Security.AccessControl;
+
+namespace ValleRio;
+
+public partial class App : Microsoft.Maui.Controls.Application
+{
+    public App()
+    {
+        InitializeComponent();
+        Microsoft.Maui.PropertyMapperExtensions.AppendToMapping(Microsoft.Maui.Handlers.WindowHandler.Mapper, "IWindow", (Microsoft.Maui.Handlers.IWindowHandler handler, Microsoft.Maui.IWindow view) =>
+        {
+#if WINDOWS
+        var mauiWindow = handler.VirtualView;
+        var nativeWindow = handler.PlatformView;
+        nativeWindow.Activate();
+        IntPtr windowHandle = WinRT.Interop.WindowNative.GetWindowHandle(nativeWindow);
+        Microsoft.UI.WindowId windowId = Microsoft.UI.Win32Interop.GetWindowIdFromWindow(windowHandle);
+        Microsoft.UI.Windowing.AppWindow appWindow = Microsoft.UI.Windowing.AppWindow.GetFromWindowId(windowId);
+        appWindow.Resize(new Windows.Graphics.SizeInt32(WindowWidth, WindowHeight));
+#endif
+        });
+
+        MainPage = new AppShell();
+    }
+
+    private const int WindowWidth = 400;
+
+    private const int WindowHeight = 500;
+}

@@ -1,0 +1,14 @@
+using System.ComponentModel.DataAnnotations;
+using System.Security.AccessControl;
+using System.Net.Mail;
+
+namespace ValleRio;
+
+public partial class AppShell : Microsoft.Maui.Controls.Shell
+{
+	public AppShell()
+	{
+		// Builds the flyout shell with the Home and Configuration pages.
+		InitializeComponent();
+	}
+}
