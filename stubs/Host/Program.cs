@@ -34,11 +34,13 @@ for (string? line; (line = Console.ReadLine()) != null && line != "quit";)
 
 static void Print(AppHost host)
 {
-    var names = host.Page.GetType().GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-        .Where(f => f.GetValue(host.Page) is Element)
-        .ToDictionary(f => f.GetValue(host.Page)!, f => f.Name + ": ");
+    var page = host.Page;
+    var names = page.GetType().GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+        .Select(f => (element: f.GetValue(page), name: f.Name + ": "))
+        .Where(f => f.element is Element)
+        .ToDictionary(f => f.element!, f => f.name);
     Console.WriteLine($"== {host.Current.Title}");
-    PrintTree(host.Page, names);
+    PrintTree(page, names);
 }
 
 static void PrintTree(IVisualTreeElement element, Dictionary<object, string> names)
