@@ -50,7 +50,7 @@ public partial class ConfigPage : Microsoft.Maui.Controls.ContentPage
 
     private void Save_Tax(System.Object sender, Microsoft.Maui.Controls.TextChangedEventArgs e)
     {
-        // Stored as typed; MainPage's Convert.ToDecimal throws if this is not a number.
+        // Stored as typed; MainPage reads text that is not a number as 0.
         Microsoft.Maui.Storage.Preferences.Default.Set("store_tax", txt_tax.Text);
     }
 

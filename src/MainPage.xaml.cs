@@ -51,9 +51,8 @@ public partial class MainPage : Microsoft.Maui.Controls.ContentPage
         }
         else
         {
-            // Parsed with the current culture, so text that is not a number throws
-            // FormatException.
-            TaxValue = Convert.ToDecimal(Microsoft.Maui.Storage.Preferences.Default.Get("store_tax", ""));
+            // Parsed with the current culture; text that is not a number gives 0.
+            decimal.TryParse(Microsoft.Maui.Storage.Preferences.Default.Get("store_tax", ""), out TaxValue);
         }
 
         if (string.IsNullOrEmpty(Microsoft.Maui.Storage.Preferences.Default.Get("store_showtax", "")))
@@ -108,19 +107,24 @@ public partial class MainPage : Microsoft.Maui.Controls.ContentPage
         {
 
 
-            // Dots become commas so the input parses as a comma-decimal number under the current
-            // culture.
-            txt_Cost.Text = txt_Cost.Text.Replace(".", ",");
-            txt_profitMarkup.Text = txt_profitMarkup.Text.Replace(".", ",");
+            // Dots become the current culture's decimal separator (a comma in en-ZA) so the input
+            // parses as a decimal number.
+            txt_Cost.Text = txt_Cost.Text.Replace(".", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
+            txt_profitMarkup.Text = txt_profitMarkup.Text.Replace(".", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
             if (!string.IsNullOrEmpty(txt_RetailMarkup.Text))
             {
-                txt_RetailMarkup.Text = txt_RetailMarkup.Text.Replace(".", ",");
+                txt_RetailMarkup.Text = txt_RetailMarkup.Text.Replace(".", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
             }
 
             //calculate golfer margin price
             decimal z = (1 - (System.Math.Round(Convert.ToDecimal(txt_profitMarkup.Text), 4) / 100));
-            // Cost 100 at a 20% margin gives z = 0,8, a price of 125 and a profit of 25. A 100%
-            // margin makes z zero, and the division throws.
+            // Cost 100 at a 20% margin gives z = 0,8, a price of 125 and a profit of 25. A margin
+            // of 100 or more makes z zero or less, so it is refused.
+            if (z <= 0)
+            {
+                await DisplayAlert("Error", "Profit % margin must be less than 100", "OK");
+                return;
+            }
             totalnet = System.Math.Round(Convert.ToDecimal(txt_Cost.Text), 4) / z;
             //calculate retail price
             if (string.IsNullOrEmpty(txt_RetailMarkup.Text))
@@ -135,6 +139,11 @@ public partial class MainPage : Microsoft.Maui.Controls.ContentPage
                 lbl_Profit.Text = "Profit is " + Symbol + " " + ((totalnet) - Convert.ToDecimal(txt_Cost.Text)).ToString("F2");
 
                 decimal n = (1 - (System.Math.Round(Convert.ToDecimal(txt_RetailMarkup.Text), 4) / 100));
+                if (n <= 0)
+                {
+                    await DisplayAlert("Error", "Retail % margin must be less than 100", "OK");
+                    return;
+                }
                 // The retail margin is applied on top of the trade price: 125 at 20% gives 156,25.
                 total2 = System.Math.Round(totalnet, 4) / n;
                 txt_RetailTotal.Text = Symbol + " " + total2.ToString("F2");
@@ -199,7 +208,7 @@ public partial class MainPage : Microsoft.Maui.Controls.ContentPage
         // again here picks up settings changed on ConfigPage.
         Symbol = Microsoft.Maui.Storage.Preferences.Default.Get("store_symbol", "");
         sound = Convert.ToBoolean(Microsoft.Maui.Storage.Preferences.Default.Get("store_sound", ""));
-        TaxValue = Convert.ToDecimal(Microsoft.Maui.Storage.Preferences.Default.Get("store_tax", ""));
+        decimal.TryParse(Microsoft.Maui.Storage.Preferences.Default.Get("store_tax", ""), out TaxValue);
         showtax = Convert.ToBoolean(Microsoft.Maui.Storage.Preferences.Default.Get("store_showtax", ""));
 
         lbl_Cost.Text = "Item Cost Price : " + Symbol;

@@ -67,18 +67,27 @@ public class AppTests
         Assert.Equal("R 142,86", Text(host, "txt_RetailTotal"));
         Assert.Equal("R 21,43", Text(host, "lbl_RetailVat"));
         Assert.Equal("R 164,29", Text(host, "lbl_RetailTotal"));
+
+        CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("en-US");
+        Calculate(host, "100", "20", "12.5");
+        Assert.Equal("R 142.86", Text(host, "txt_RetailTotal"));
     }
 
     [Fact]
-    public void MissingCostAlertsAndCalculatesNothing()
+    public void MissingCostOrMarginOf100AlertsAndCalculatesNothing()
     {
         var host = Start();
         Calculate(host, "", "20");
+        Calculate(host, "100", "100");
 
-        Assert.Equal(["Error: Item cost price and Profit % margin must be completed [OK]"], host.Alerts);
+        Assert.Equal(["Error: Item cost price and Profit % margin must be completed [OK]", "Error: Profit % margin must be less than 100 [OK]"], host.Alerts);
         Assert.Equal("R 0,00", Text(host, "txt_ProfitTotal"));
         Assert.Equal("R 0,00", Text(host, "lbl_NetTotal"));
         Assert.Equal("", Text(host, "lbl_Profit"));
+
+        Calculate(host, "100", "20", "100");
+        Assert.Equal("Error: Retail % margin must be less than 100 [OK]", host.Alerts[^1]);
+        Assert.Equal("R 0,00", Text(host, "lbl_RetailTotal"));
     }
 
     [Fact]
@@ -151,5 +160,10 @@ public class AppTests
         Calculate(host, "100", "20");
         Assert.Equal("$ 12,50", Text(host, "lbl_NetVat"));
         Assert.Equal("$ 137,50", Text(host, "lbl_NetTotal"));
+
+        host.Go("Configuration");
+        host.Type("txt_tax", "");
+        host.Go("Home");
+        Assert.Equal("0% Tax: ", Text(host, "lbl_DispTax1"));
     }
 }
