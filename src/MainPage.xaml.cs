@@ -109,11 +109,12 @@ public partial class MainPage : Microsoft.Maui.Controls.ContentPage
 
             // Dots become the current culture's decimal separator (a comma in en-ZA) so the input
             // parses as a decimal number.
-            txt_Cost.Text = txt_Cost.Text.Replace(".", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
-            txt_profitMarkup.Text = txt_profitMarkup.Text.Replace(".", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
+            string separator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+            txt_Cost.Text = txt_Cost.Text.Replace(".", separator);
+            txt_profitMarkup.Text = txt_profitMarkup.Text.Replace(".", separator);
             if (!string.IsNullOrEmpty(txt_RetailMarkup.Text))
             {
-                txt_RetailMarkup.Text = txt_RetailMarkup.Text.Replace(".", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
+                txt_RetailMarkup.Text = txt_RetailMarkup.Text.Replace(".", separator);
             }
 
             //calculate golfer margin price
