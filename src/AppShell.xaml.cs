@@ -1,7 +1,3 @@
-using System.ComponentModel.DataAnnotations;
-using System.Security.AccessControl;
-using System.Net.Mail;
-
 namespace ValleRio;
 
 public partial class AppShell : Microsoft.Maui.Controls.Shell

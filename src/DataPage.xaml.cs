@@ -1,7 +1,3 @@
-using System.ComponentModel.DataAnnotations;
-using System.Net.Mail;
-using System.Security.AccessControl;
-
 namespace ValleRio;
 
 public partial class DataPage : Microsoft.Maui.Controls.ContentPage

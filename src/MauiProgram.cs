@@ -1,6 +1,3 @@
-using System.ComponentModel.DataAnnotations;
-using System.Net.Mail;
-using System.Security.AccessControl;
 using CommunityToolkit.Maui;
 
 namespace ValleRio;
