@@ -26,11 +26,6 @@ public partial class MainPage : Microsoft.Maui.Controls.ContentPage
     /// </summary>
     private void GetStoredValues()
     {
-        string strVal1 = Microsoft.Maui.Storage.Preferences.Default.Get("store_symbol", "");
-        string strVal2 = Microsoft.Maui.Storage.Preferences.Default.Get("store_tax", "");
-        string strVal3 = Microsoft.Maui.Storage.Preferences.Default.Get("store_sound", "");
-        string strVal4 = Microsoft.Maui.Storage.Preferences.Default.Get("store_showtax", "");
-
         if (string.IsNullOrEmpty(Microsoft.Maui.Storage.Preferences.Default.Get("store_symbol", "")))
         {
             Microsoft.Maui.Storage.Preferences.Default.Set("store_symbol", "R");
@@ -44,7 +39,7 @@ public partial class MainPage : Microsoft.Maui.Controls.ContentPage
         if (string.IsNullOrEmpty(Microsoft.Maui.Storage.Preferences.Default.Get("store_tax", "")))
         {
             Microsoft.Maui.Storage.Preferences.Default.Set("store_tax", "15");
-            TaxValue = Convert.ToDecimal(15);
+            TaxValue = 15;
         }
         else
         {
