@@ -1,4 +1,5 @@
 using System;
+using Microsoft.Maui;
 
 namespace ValleRio;
 
@@ -7,7 +8,7 @@ public partial class App : Microsoft.Maui.Controls.Application
     public App()
     {
         InitializeComponent();
-        Microsoft.Maui.PropertyMapperExtensions.AppendToMapping(Microsoft.Maui.Handlers.WindowHandler.Mapper, "IWindow", (Microsoft.Maui.Handlers.IWindowHandler handler, Microsoft.Maui.IWindow view) =>
+        Microsoft.Maui.Handlers.WindowHandler.Mapper.AppendToMapping("IWindow", (handler, view) =>
         {
 #if WINDOWS
         var mauiWindow = handler.VirtualView;
