@@ -60,9 +60,10 @@ public class AppHost : IKeyedServiceProvider
 
     public void Tap(string name)
     {
-        if (Page.FindByName<Element>(name) is IButton button)
+        var element = Page.FindByName<Element>(name);
+        if (element is IButton button)
             button.Clicked();
-        else if (Page.FindByName<Element>(name) is Switch toggle)
+        else if (element is Switch toggle)
             toggle.IsToggled = !toggle.IsToggled;
         else
             throw new ArgumentException($"no button or switch: {name}");
